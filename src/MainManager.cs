@@ -297,6 +297,7 @@ public class MainManager : GenericManager
 			Camera.main.orthographicSize = endOrthoSize + (startOrthoSize - endOrthoSize) * (Time.time - time0) / zoomDuration;
 			yield return null;
 		}
+		Camera.main.orthographicSize = startOrthoSize;
 		addGocClick.enabled = true;
 	}
 
