@@ -9,6 +9,10 @@ public class SerializableTexture
     public int texWidth;
     public string texFormat;
 
+    public SerializableTexture()
+    {
+    }
+
     /// <summary>
     /// Copies only the size and format. texBytes is left null by this constructor.
     /// </summary>

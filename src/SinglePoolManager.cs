@@ -43,11 +43,11 @@ public class SinglePoolManager : MonoBehaviour
     {
 
         // Hands the elements out in round-robin order and reuses the oldest, even if it is still
-        // in use. The counter wraps at iniEvocs.
+        // in use. The counter wraps at the current number of elements.
+        if(counter>=pooledElems.Count)
+            counter = 0;
         PooledElement pElem = pooledElems[counter];
         counter++;
-        if(counter>=iniEvocs)
-            counter = 0;
 
         pElem.myObj.transform.localScale = rootObj.transform.localScale;
         pElem.myObj.SetActive(false);
@@ -55,10 +55,6 @@ public class SinglePoolManager : MonoBehaviour
         return pElem;
     }
 
-    /// <summary>
-    /// After a removal the list is shorter than iniEvocs, but counter still wraps at iniEvocs, so
-    /// it can go out of range.
-    /// </summary>
     public void RemovePooledElement(PooledElement pElement)
     {
         pooledElems.Remove(pElement);
