@@ -183,25 +183,25 @@ public static class GameScene
         GameObject root = Root("3_Tubature");
         TubatureManager manager = root.AddComponent<TubatureManager>();
 
-        Transform[] case_ = new Transform[6];
+        Transform[] houses = new Transform[6];
         SpriteMask[] masks = new SpriteMask[6];
         for (int i = 0; i < 6; i++)
         {
             GameObject casa = Make("casa" + (i + 1), root.transform, i % 2 == 0 ? -4.5f : 4.5f, 10f - 10f * (i / 2));
             Draw(casa, 6f, 7f);
             Box(casa, 6f, 7f);
-            case_[i] = casa.transform;
+            houses[i] = casa.transform;
             GameObject mask = Make("casa" + (i + 1) + "Mask", casa.transform, 0f, 0f);
             masks[i] = mask.AddComponent<SpriteMask>();
             masks[i].sprite = Blank(mask.name, 6f, 7f, 0.5f);
             mask.transform.localScale = new Vector3(1f, 0f, 1f);
         }
-        manager.casa1 = case_[0];
-        manager.casa2 = case_[1];
-        manager.casa3 = case_[2];
-        manager.casa4 = case_[3];
-        manager.casa5 = case_[4];
-        manager.casa6 = case_[5];
+        manager.casa1 = houses[0];
+        manager.casa2 = houses[1];
+        manager.casa3 = houses[2];
+        manager.casa4 = houses[3];
+        manager.casa5 = houses[4];
+        manager.casa6 = houses[5];
         manager.casa1Mask = masks[0];
         manager.casa2Mask = masks[1];
         manager.casa3Mask = masks[2];

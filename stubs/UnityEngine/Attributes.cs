@@ -6,22 +6,16 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class AddComponentMenuAttribute : Attribute
     {
-        public readonly string componentMenu;
-
         public AddComponentMenuAttribute(string componentMenu)
         {
-            this.componentMenu = componentMenu;
         }
     }
 }
