@@ -60,9 +60,9 @@ public class LocalizationTests
     {
         string salam = "\u0633\u0644\u0627\u0645";
         string malas = "\u0645\u0627\u0644\u0633";
-        Assert.Equal("\u0662\u0661 " + malas, RTLFixer.Fix(salam + " 12"));
+        Assert.Equal("\u0662\u0660\u0662\u0666 \u0627\u0628\u062D\u0631\u0645", RTLFixer.Fix("\u0645\u0631\u062D\u0628\u0627 2026"));
         Assert.Equal("Hello  " + malas + "world ", RTLFixer.Fix("Hello " + salam + " world", false));
-        Assert.Equal(malas + "\n\u0662\u0661", RTLFixer.Fix(salam + "\n12"));
+        Assert.Equal(malas + "\n\u0661\u0662", RTLFixer.Fix(salam + "\n12"));
         Assert.Equal("\u093F\u0915", RTLFixer.Fix("\u0915\u093F"));
     }
 }

@@ -102,18 +102,27 @@ namespace I2.Loc
         public static string FixLine(string str)
         {
             StringBuilder line = new StringBuilder();
-            for (int i = str.Length - 1; i >= 0; i--)
+            for (int end = str.Length - 1; end >= 0; end--)
             {
-                char c = str[i];
-                if (!showTashkeel && c >= '\u064B' && c <= '\u0652')
+                int start = end;
+                while (start > 0 && char.IsDigit(str[end]) && char.IsDigit(str[start - 1]))
                 {
-                    continue;
+                    start--;
                 }
-                if (useHinduNumbers && c >= '0' && c <= '9')
+                for (int i = start; i <= end; i++)
                 {
-                    c = (char)(c - '0' + '\u0660');
+                    char c = str[i];
+                    if (!showTashkeel && c >= '\u064B' && c <= '\u0652')
+                    {
+                        continue;
+                    }
+                    if (useHinduNumbers && c >= '0' && c <= '9')
+                    {
+                        c = (char)(c - '0' + '\u0660');
+                    }
+                    line.Append(c);
                 }
-                line.Append(c);
+                end = start;
             }
             return line.ToString();
         }
