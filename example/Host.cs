@@ -28,6 +28,18 @@ public static class Host
 
     public static string Run(string line)
     {
+        try
+        {
+            return Command(line);
+        }
+        catch (Exception e) when (e is FormatException || e is KeyNotFoundException)
+        {
+            return e.Message;
+        }
+    }
+
+    static string Command(string line)
+    {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
         {
@@ -41,13 +53,15 @@ public static class Host
                 Release();
                 break;
             case "hold":
-                Press(Target(words, ref next));
-                Frames(Number(words[next]));
+                Vector3 at = Target(words, ref next);
+                float seconds = Number(words, next);
+                Press(at);
+                Frames(seconds);
                 Release();
                 break;
             case "drag":
                 Vector3 from = Target(words, ref next);
-                Vector3 to = new Vector3(Number(words[next]), Number(words[next + 1]), 0f);
+                Vector3 to = new Vector3(Number(words, next), Number(words, next + 1), 0f);
                 Press(from);
                 int steps = 25;
                 for (int i = 1; i <= steps; i++)
@@ -58,10 +72,10 @@ public static class Host
                 Release();
                 break;
             case "wait":
-                Frames(Number(words[1]));
+                Frames(Number(words, 1));
                 break;
             case "photo":
-                NPBinding.MediaLibrary.TakePhoto((int)Number(words[1]), (int)Number(words[2]));
+                NPBinding.MediaLibrary.TakePhoto((int)Number(words, 1), (int)Number(words, 2));
                 Engine.Frame();
                 break;
             case "cancel":
@@ -92,21 +106,31 @@ public static class Host
         return string.Format(CultureInfo.InvariantCulture, "t={0:0.00} scene={1}", Time.time, scene);
     }
 
-    static float Number(string word)
+    static float Number(string[] words, int index)
     {
-        return float.Parse(word, CultureInfo.InvariantCulture);
+        float value;
+        if (index >= words.Length || !float.TryParse(words[index], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+        {
+            throw new FormatException("cannot read a number in: " + string.Join(" ", words));
+        }
+        return value;
     }
 
     static Vector3 Target(string[] words, ref int next)
     {
         float x;
-        if (float.TryParse(words[next], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
+        if (next >= words.Length || float.TryParse(words[next], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
         {
             next += 2;
-            return new Vector3(x, Number(words[next - 1]), 0f);
+            return new Vector3(Number(words, next - 2), Number(words, next - 1), 0f);
         }
         next++;
-        return named[words[next - 1]].transform.position;
+        GameObject obj;
+        if (!named.TryGetValue(words[next - 1], out obj))
+        {
+            throw new KeyNotFoundException("no object named " + words[next - 1]);
+        }
+        return obj.transform.position;
     }
 
     static void Point(Vector3 world)
