@@ -118,8 +118,7 @@ public static class Host
 
     static Vector3 Target(string[] words, ref int next)
     {
-        float x;
-        if (next >= words.Length || float.TryParse(words[next], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
+        if (next >= words.Length || float.TryParse(words[next], NumberStyles.Float, CultureInfo.InvariantCulture, out _))
         {
             next += 2;
             return new Vector3(Number(words, next - 2), Number(words, next - 1), 0f);
