@@ -142,11 +142,11 @@ public class Frottage
 	/// vertical strip.
 	/// </summary>
 	public void SetVerticalFrottages() {
+		frottage_0.position = Vector3.zero;
 		frott0LowExt = renderer_0.bounds.min.y;
 		frott0UpExt = renderer_0.bounds.max.y;
 		frottSLowExt = renderer_S.bounds.min.y;
 		frottSUpExt = renderer_S.bounds.max.y;
-		frottage_0.position = Vector3.zero;
 		// The pivot is centred, so half of S's height is subtracted to make its top edge meet the
 		// central layer's bottom edge.
 		frottage_S.position = new Vector3 (0, frott0LowExt - 0.5f * renderer_S.bounds.size.y, 0.0f);

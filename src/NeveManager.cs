@@ -92,6 +92,7 @@ public class NeveManager : GenericManager
         // Frottage speed goes up by frottSpeedStep for each opened flake, e.g. three flakes give
         // 1.5.
         frottSpeed = 0f;
+        isFalling = false;
         GameManager.control.frottage.SetVerticalFrottages();
         
         // Started by name so that it can be stopped by name as well.
@@ -168,7 +169,7 @@ public class NeveManager : GenericManager
                 float _AmpX=Mathf.Cos(Time.time * fiocchiExt[i].oscFreq) * fiocchiExt[i].oscAmplitude;
                 // Before the window zoom ends, flakes only sway and rotate. After it, they also
                 // drift downward.
-                float _SpeedY = isFalling ? (-0.5f * Mathf.Abs(Mathf.Sin(Time.time)) - Time.deltaTime * fiocchiExt[i].fallingSpeed) : 0f;
+                float _SpeedY = isFalling ? (-0.5f * Mathf.Abs(Mathf.Sin(Time.time)) - fiocchiExt[i].fallingSpeed) : 0f;
 
                 fiocchiExt[i].trans.Translate(Time.deltaTime * new Vector3(_AmpX, _SpeedY, 0f), Space.World);
                 if (isFalling)

@@ -101,7 +101,7 @@ public class TrivioManager : GenericManager {
                     selectedItem = bicchiereColliderOut.transform;
                     offset = worldMousePos - selectedItem.position;
                 }
-                else if (hit.collider == miscelatoreCollider && !isFirstFilled)
+                else if (hit.collider == miscelatoreCollider && !isFirstFilled && Input.GetMouseButtonDown(0))
                 {
                     isAcquaOn = !isAcquaOn;
                     GameManager.control.PlayFX(fx[Random.Range(0, fx.Length)]);

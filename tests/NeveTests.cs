@@ -30,6 +30,11 @@ public class NeveTests
         SpriteRenderer south = Play.Find("frottage_S").GetComponent<SpriteRenderer>();
         Assert.Equal(central.bounds.min.y, south.bounds.max.y, 3);
 
+        Play.Do("wait 1");
+        frottage.SwingCentralFrottage(1f);
+        frottage.SetVerticalFrottages();
+        Assert.Equal(central.bounds.min.y, south.bounds.max.y, 3);
+
         for (int i = 0; i < 20; i++)
         {
             frottage.MoveVerticalFrottages(100f);
