@@ -101,9 +101,6 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	IEnumerator RunMoveToScene (GameObject newScene, bool isFadeOut, bool isFadeIn)
 	{
-		float time0 = Time.time;
-		Color tmpColor = siparioRenderer.color;
-
 		// Fade Out
 		if (isFadeOut)
 			yield return StartCoroutine("RunSipario",true);
@@ -118,7 +115,6 @@ public class GameManager : MonoBehaviour
 		newScene.GetComponent<GenericManager>().Launch();
 
 		// Fade In
-		time0 = Time.time;
 		if (isFadeIn)
 			yield return StartCoroutine("RunSipario",false);
 	}

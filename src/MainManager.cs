@@ -163,10 +163,6 @@ public class MainManager : GenericManager
 
 	private IEnumerator RunSecondPreview() {
 
-		
-		Vector3 prevGocciaSize = previewGoccia.GetComponentInChildren<SpriteRenderer> ().bounds.size;
-		Vector2 halfStageSize = GameManager.control.halfStageSize;
-
 		GameManager.control.StartCoroutine ("RunSipario", true);
 		float prevGocciaLocScale = previewGoccia.localScale.x;
 
