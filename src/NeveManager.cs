@@ -199,10 +199,10 @@ public class NeveManager : GenericManager
             Vector3 tmpLocEuler = pattini.localEulerAngles;
             // Random.Range with ints excludes the maximum, so this gives only -1 or 0, which means
             // a tilt of -1.25° or 0°.
-            tmpLocEuler.z = (float)UnityEngine.Random.Range(-1, 1) * 1.25f;
+            tmpLocEuler.z = UnityEngine.Random.Range(-1, 1) * 1.25f;
             pattini.localEulerAngles = tmpLocEuler;
             tmpLocEuler = giaccone.localEulerAngles;
-            tmpLocEuler.z = (float)UnityEngine.Random.Range(-1, 1) * 1.25f;
+            tmpLocEuler.z = UnityEngine.Random.Range(-1, 1) * 1.25f;
             giaccone.localEulerAngles = tmpLocEuler;
 
             yield return new WaitForSeconds(GameManager.control.animationTempo);
@@ -276,12 +276,12 @@ public class NeveManager : GenericManager
                     tmpLocScale = fiocchi[i].trans.localScale;
                     // The factor is 0.975 or 1, so unopened flakes wobble in size around their
                     // start scale.
-                    tmpLocScale.x = fiocchi[i].startLocScale.x * (1f + (float)UnityEngine.Random.Range(-1, 1) * 0.025f);
-                    tmpLocScale.y = fiocchi[i].startLocScale.y * (1f + (float)UnityEngine.Random.Range(-1, 1) * 0.025f);
+                    tmpLocScale.x = fiocchi[i].startLocScale.x * (1f + UnityEngine.Random.Range(-1, 1) * 0.025f);
+                    tmpLocScale.y = fiocchi[i].startLocScale.y * (1f + UnityEngine.Random.Range(-1, 1) * 0.025f);
                     fiocchi[i].trans.localScale = tmpLocScale;
 
                     tmpLocEuler = fiocchi[i].trans.localEulerAngles;
-                    tmpLocEuler.z = (float)UnityEngine.Random.Range(-1, 1) * 1.25f;
+                    tmpLocEuler.z = UnityEngine.Random.Range(-1, 1) * 1.25f;
                     fiocchi[i].trans.localEulerAngles = tmpLocEuler;
                 }
             }
