@@ -166,12 +166,12 @@ public class NeveManager : GenericManager
             {
                 fiocchiExt[i].trans.Rotate(Vector3.forward * Time.deltaTime * fiocchiExt[i].rotSpeed);
 
-                float _AmpX=Mathf.Cos(Time.time * fiocchiExt[i].oscFreq) * fiocchiExt[i].oscAmplitude;
+                float ampX=Mathf.Cos(Time.time * fiocchiExt[i].oscFreq) * fiocchiExt[i].oscAmplitude;
                 // Before the window zoom ends, flakes only sway and rotate. After it, they also
                 // drift downward.
-                float _SpeedY = isFalling ? (-0.5f * Mathf.Abs(Mathf.Sin(Time.time)) - fiocchiExt[i].fallingSpeed) : 0f;
+                float speedY = isFalling ? (-0.5f * Mathf.Abs(Mathf.Sin(Time.time)) - fiocchiExt[i].fallingSpeed) : 0f;
 
-                fiocchiExt[i].trans.Translate(Time.deltaTime * new Vector3(_AmpX, _SpeedY, 0f), Space.World);
+                fiocchiExt[i].trans.Translate(Time.deltaTime * new Vector3(ampX, speedY, 0f), Space.World);
                 if (isFalling)
                 {
                     // A flake that drops below finestraOut wraps back up to finestraIn's height

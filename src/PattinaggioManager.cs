@@ -220,8 +220,8 @@ public class PattinaggioManager : GenericManager
                 tmpPos.y += corvi[i].collider.offset.y;
                 // This assumes every crow has a CircleCollider2D. Only objects on the Player layer
                 // can scare a crow.
-                Collider2D[] _OverlappingColliders = Physics2D.OverlapCircleAll(tmpPos, ((CircleCollider2D)corvi[i].collider).radius, 1 << LayerMask.NameToLayer("Player"));
-                if (_OverlappingColliders.Length > 0)
+                Collider2D[] overlappingColliders = Physics2D.OverlapCircleAll(tmpPos, ((CircleCollider2D)corvi[i].collider).radius, 1 << LayerMask.NameToLayer("Player"));
+                if (overlappingColliders.Length > 0)
                 {
                     corvi[i].collider.enabled = false;
                     StartCoroutine("RunCorvo", corvi[i]);
