@@ -46,9 +46,9 @@ public class PattinaggioManager : GenericManager
     private float trailDelta = .35f;
     private float trailMinDistance = .025f;
     private int trailFrac = 4;
-    private bool isBreaking;
-    private float breakDuration = 2.5f;
-    private float breakTime0;
+    private bool isBraking;
+    private float brakeDuration = 2.5f;
+    private float brakeTime0;
 
     public Transform entryTarget;
     bool isEntry;
@@ -145,7 +145,7 @@ public class PattinaggioManager : GenericManager
                 worldMousePos.x = Mathf.Clamp(worldMousePos.x, -mouseBoundaries.x, mouseBoundaries.x);
                 worldMousePos.y = Mathf.Clamp(worldMousePos.y, -mouseBoundaries.y, mouseBoundaries.y);
 
-                if (!isBreaking)
+                if (!isBraking)
                 {
                     if (Input.GetMouseButton(0) || Input.touchCount > 0)
                     {
@@ -167,11 +167,11 @@ public class PattinaggioManager : GenericManager
                 }
                 else
                 {
-                    // A new press or an elapsed breakDuration ends the brake. Until then the pair
+                    // A new press or an elapsed brakeDuration ends the brake. Until then the pair
                     // coasts on.
-                    if (Input.GetMouseButton(0) || Time.time - breakTime0 > breakDuration)
+                    if (Input.GetMouseButton(0) || Time.time - brakeTime0 > brakeDuration)
                     {
-                        isBreaking = false;
+                        isBraking = false;
                     }
                     else
                     {
@@ -181,10 +181,10 @@ public class PattinaggioManager : GenericManager
 
                 if (Input.GetMouseButtonUp(0))
                 {
-                    // Release sets the brake for the next frame. breakTime0 then drives the
+                    // Release sets the brake for the next frame. brakeTime0 then drives the
                     // slowdown inside MoveSkaters.
-                    isBreaking = true;
-                    breakTime0 = Time.time;
+                    isBraking = true;
+                    brakeTime0 = Time.time;
                 }
             }
             AlignElements();
@@ -244,15 +244,15 @@ public class PattinaggioManager : GenericManager
 
     IEnumerator RunInScene()
     {
-        isBreaking = false;
+        isBraking = false;
         isEntry = true;
         while (Vector2.Distance(skaters.position, entryTarget.position) > 1f)
         {
             MoveSkaters(entryTarget.position);
             yield return null;
         }
-        isBreaking = true;
-        breakTime0 = Time.time;
+        isBraking = true;
+        brakeTime0 = Time.time;
         Rigidbody2D skatersRigid2D = skaters.GetComponent<Rigidbody2D>();
         // Waits until the Rigidbody2D's velocity has settled before handing control to the player.
         while (skatersRigid2D.velocity.magnitude > .01f)
@@ -265,7 +265,7 @@ public class PattinaggioManager : GenericManager
 
     IEnumerator RunOutScene()
     {
-        isBreaking = false;
+        isBraking = false;
         isExit = true;
         while (Vector2.Distance(skaters.position, exitTarget0.position) > 1f)
         {
@@ -312,8 +312,8 @@ public class PattinaggioManager : GenericManager
 
     /// <summary>
     /// Steers toward newPos. While braking, the pair only turns if it is outside posBoundaries, and
-    /// its speed falls off linearly: half of breakDuration elapsed leaves half speed, and once past
-    /// breakDuration the value goes negative.
+    /// its speed falls off linearly: half of brakeDuration elapsed leaves half speed, and once past
+    /// brakeDuration the value goes negative.
     /// </summary>
     void MoveSkaters(Vector3 newPos)
     {
@@ -321,7 +321,7 @@ public class PattinaggioManager : GenericManager
         Vector3 direction = tmpPos - skaters.position;
         float angle = (Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg) - 90f;
         Quaternion q = Quaternion.AngleAxis(angle, Vector3.forward);
-        if (!isBreaking)
+        if (!isBraking)
         {
             skaters.rotation = Quaternion.Slerp(skaters.rotation, q, Time.deltaTime * turnSpeed);
             skatersJoint.rotation = Quaternion.Euler(Vector3.zero);
@@ -335,7 +335,7 @@ public class PattinaggioManager : GenericManager
             }
         }
 
-        if (!isBreaking)
+        if (!isBraking)
         {
             Quaternion tmpQuat = tmpPos.x < skaters.position.x ? Quaternion.Euler(new Vector3(0f, 180f, 0f)) : Quaternion.Euler(new Vector3(0f, 360f, 0f));
             skatersFlip.rotation = Quaternion.RotateTowards(skatersFlip.rotation, tmpQuat, Time.deltaTime * speed * rotSpeed);
@@ -346,13 +346,13 @@ public class PattinaggioManager : GenericManager
             skatersFlip.rotation = Quaternion.RotateTowards(skatersFlip.rotation, tmpQuat, Time.deltaTime * speed * rotSpeed);
         }
 
-        if (!isBreaking)
+        if (!isBraking)
         {
             skaters.Translate(Vector3.up * Time.deltaTime * speed);
         }
         else
         {
-            skaters.Translate(Vector3.up * Time.deltaTime * speed * (breakDuration - (Time.time - breakTime0)) / breakDuration);
+            skaters.Translate(Vector3.up * Time.deltaTime * speed * (brakeDuration - (Time.time - brakeTime0)) / brakeDuration);
         }
 
 
